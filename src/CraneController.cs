@@ -51,12 +51,11 @@ public class CraneController : MonoBehaviour {
         }
         else
         {
-            // Hidden only when the ray misses, so a hit on any other tag leaves the button as it
-            // was.
+            // Hidden only when the ray misses, so a hit on any other tag leaves the buttons as they
+            // were.
             switchButton.SetActive(false);
+            switchButton1.SetActive(false);
         }
-        // Runs every frame after the check above, so switchButton1 ends each frame hidden.
-        switchButton1.SetActive(false);
     }
 
     /// <summary>

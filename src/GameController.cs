@@ -102,6 +102,10 @@ public class GameController : MonoBehaviour {
         {
             PlayerPrefs.SetInt("Locked", PlayerPrefs.GetInt("Locked")+1);
         }
+        if (ScrollerHandler.LevelNumber - 5 == PlayerPrefs.GetInt("LockedNew"))
+        {
+            PlayerPrefs.SetInt("LockedNew", PlayerPrefs.GetInt("LockedNew")+1);
+        }
         // Level 9 shows FinalScreen in place of LevelComplete.
         if(ScrollerHandler.LevelNumber<9)
         LevelComplete.SetActive(true);

@@ -111,7 +111,8 @@ public class LevelSelectionScript : MonoBehaviour
     public void NextBtn()
     {
         source.PlayOneShot(buttonClick);
-        SceneManager.LoadScene("GamePlay");
+        ScrollerHandler.LevelNumber = current_level;
+        SceneManager.LoadScene("Level1");
         loading.SetActive(true);
     }
     public void BackBtn()

@@ -108,7 +108,7 @@ public class MainMenuScript : MonoBehaviour
         settingScreen.SetActive(true);
     }
     /// <summary>
-    /// soundOn starts false, so the first press writes 0 and mutes, whatever the saved setting is.
+    /// soundOn follows the saved setting through CheckSound, so each press turns it the other way.
     /// </summary>
     public void SoundBtn()
     {
@@ -141,6 +141,7 @@ public class MainMenuScript : MonoBehaviour
 
                 source.mute = true;
             }
+            soundOn = true;
             soundBtn.sprite = offSound;
         }
         else if (PlayerPrefs.GetInt("Sound") == 1)
@@ -151,7 +152,7 @@ public class MainMenuScript : MonoBehaviour
 
                 source.mute = false;
             }
-
+            soundOn = false;
             soundBtn.sprite = onSound;
         }
     }

@@ -163,7 +163,8 @@ public class ScrollerHandler : MonoBehaviour {
 			btn [6].interactable = false;
 			btn [6].GetComponent<Animator> ().SetBool ("Up" , false);
 			btn [6].GetComponent<Animator> ().SetBool ("Down" , true);
-			locks [6].transform.localScale = new Vector3 (1, 1, 1);
+			locks [6].GetComponent<Animator> ().SetBool ("Up" , false);
+			locks [6].GetComponent<Animator> ().SetBool ("Down" , true);
 		}
 		if (Vector3.Distance (btn [7].transform.position , centre.gameObject.transform.position) < 150) {
 			btn [7].interactable = true;

@@ -9,10 +9,10 @@ public class TimeSystem : MonoBehaviour {
 	int[] time_array;
 	void Start () {
 		timeup = false;
-		// One countdown in seconds per level, indexed by LevelSelectionScript.current_level, so
+		// One countdown in seconds per level, indexed by ScrollerHandler.LevelNumber, so
 		// that index must stay within 0 to 10.
 		time_array = new int[11] {150,150,200,200,280,200,220,220,200,220,220};
-		time = time_array[LevelSelectionScript.current_level];
+		time = time_array[ScrollerHandler.LevelNumber];
 		check = true;
 	}
 	void Update () {
@@ -37,6 +37,6 @@ public class TimeSystem : MonoBehaviour {
 	}
 	public void ReSetTime(){
 		check = true;
-		time = time_array[LevelSelectionScript.current_level];
+		time = time_array[ScrollerHandler.LevelNumber];
 	}
 }

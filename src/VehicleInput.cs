@@ -139,7 +139,7 @@ public class VehicleInput : MonoBehaviour {
 					i.enabled = false;
 				}
 			}
-			if (ScrollerHandler.LevelNumber == 3) {
+			if (ScrollerHandler.LevelNumber == 3 || ScrollerHandler.LevelNumber == 6) {
 				craneSideMirror.SetActive (false);
 				innerCamCrane.GetComponent<Camera> ().enabled = false;
 				innerCamCrane.transform.GetChild (0).GetComponent<Camera> ().enabled = false;
