@@ -181,7 +181,7 @@ public static class Scenes
 		Fill(enable);
 		Fill(Script<LightManager>("LightManager"));
 
-		Script<CheckDistance>("CheckDistance").transform.position = new Vector3(100, 0, 0);
+		Script<CheckDistance>("CheckDistance").transform.position = new Vector3(100, 0, 100);
 		float[] cubesAlong = { 110, 95, 105 };
 		for (int i = 0; i < cubesAlong.Length; i++)
 		{
