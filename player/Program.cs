@@ -32,7 +32,9 @@ public static class Program
 		string line;
 		while (!Application.quitCalled && (line = Console.ReadLine()) != null)
 		{
-			string answer = Run(line.Trim());
+			string answer;
+			try { answer = Run(line.Trim()); }
+			catch (Exception e) { answer = "can't: " + e.Message; }
 			if (answer != null) Console.WriteLine(answer);
 		}
 		return 0;
