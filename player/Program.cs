@@ -18,17 +18,11 @@ public static class Program
 		PlayerPrefs.path = Environment.GetEnvironmentVariable("PLAYER_PREFS") ?? "playerprefs.txt";
 		Scenes.Register();
 		string start = args.Length > 0 ? args[0] : "0";
-		int index;
-		if (!int.TryParse(start, out index)) index = SceneManager.buildScenes.FindIndex(s => s.Key == start);
-		if (index < 0 || index >= SceneManager.buildScenes.Count)
+		if (!Start(start))
 		{
 			Console.WriteLine("no scene " + start + " in the build");
 			return 1;
 		}
-		SceneManager.LoadScene(index);
-		// The first step loads the scene, the second is its first frame, which runs Start.
-		SceneManager.Step(0);
-		SceneManager.Step(0);
 		string line;
 		while (!Application.quitCalled && (line = Console.ReadLine()) != null)
 		{
@@ -38,6 +32,19 @@ public static class Program
 			if (answer != null) Console.WriteLine(answer);
 		}
 		return 0;
+	}
+
+	/// <summary>Loads a scene of the build, by name or index, and runs its first frame; false if there is none.</summary>
+	public static bool Start(string scene)
+	{
+		int index;
+		if (!int.TryParse(scene, out index)) index = SceneManager.buildScenes.FindIndex(s => s.Key == scene);
+		if (index < 0 || index >= SceneManager.buildScenes.Count) return false;
+		SceneManager.LoadScene(index);
+		// The first step loads the scene, the second is its first frame, which runs Start.
+		SceneManager.Step(0);
+		SceneManager.Step(0);
+		return true;
 	}
 
 	/// <summary>Carries out one line of input; what comes back is printed, such as why it can't be done.</summary>
@@ -67,8 +74,9 @@ public static class Program
 		var property = member as PropertyInfo;
 		if (arg == "") return words[0] + " = " + Format(field != null ? field.GetValue(component) : property.GetValue(component));
 		if (!arg.StartsWith("=")) return "say " + words[0] + " = VALUE";
-		object value = Parse(arg.Substring(1).Trim(), field != null ? field.FieldType : property.PropertyType);
-		if (value == null) return "can't read " + arg.Substring(1).Trim() + " as " + (field != null ? field.FieldType : property.PropertyType).Name;
+		Type type = field != null ? field.FieldType : property.PropertyType;
+		object value = Parse(arg.Substring(1).Trim(), type);
+		if (value == null) return "can't read " + arg.Substring(1).Trim() + " as " + type.Name;
 		if (field != null) field.SetValue(component, value); else property.SetValue(component, value);
 		return null;
 	}

@@ -29,12 +29,10 @@ public abstract class Play
 		GameController.FromGp = RewardedVideo.isRewardLoaded = false;
 	}
 
-	/// <summary>As the player does: the load, then the scene's first frame.</summary>
+	/// <summary>The player's own start: the load, then the scene's first frame.</summary>
 	protected static void Load(string scene)
 	{
-		SceneManager.LoadScene(scene);
-		SceneManager.Step(0);
-		SceneManager.Step(0);
+		Assert.True(Program.Start(scene));
 	}
 
 	/// <summary>Level1 at the given level; closing the objective dialogue lets time run.</summary>
