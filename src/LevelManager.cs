@@ -157,6 +157,7 @@ public class LevelManager : MonoBehaviour
 			CustomersCars[0].transform.position = PositionsCrane[0].transform.position;
 			CustomersCars[0].transform.rotation = PositionsCrane[0].transform.rotation;
 			CustomersCars[0].transform.parent = PositionsCrane[0].transform;
+			CustomersCars[0].SetActive (true);
 			CustomersCars[0].transform.GetChild (0).gameObject.SetActive (true);
 			ActivateThisVehicle (1);
 			ActivateSomeCars ();

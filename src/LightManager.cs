@@ -22,7 +22,7 @@ public class LightManager : MonoBehaviour
 
 	/// <summary>
 	/// StopAllCoroutines stops both indicators, so turning one side off also stops the other side's
-	/// blinking.
+	/// blinking and switches both lights off.
 	/// </summary>
 	public void LeftIndicator(bool start){
 		if(start){
@@ -30,6 +30,7 @@ public class LightManager : MonoBehaviour
 		}else{
 			StopAllCoroutines ();
 			LeftLight.SetActive (false);
+			RightLight.SetActive (false);
 		}
 	}
 
@@ -54,6 +55,7 @@ public class LightManager : MonoBehaviour
 		}else{
 			StopAllCoroutines ();
 			RightLight.SetActive (false);
+			LeftLight.SetActive (false);
 		}
 	}
 

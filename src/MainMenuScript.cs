@@ -166,7 +166,6 @@ public class MainMenuScript : MonoBehaviour
     public void Close(GameObject obj)
     {
         source.PlayOneShot(buttonClick);
-        source.PlayOneShot(buttonClick);
         obj.SetActive(false);
     }
     public void ChangeControl(int i)

@@ -95,8 +95,7 @@ public class DrivingTests : Play
 		lights.LeftIndicator(false);
 		Assert.False(Active("LeftLight"));
 		Wait(0.6f);
-		Assert.False(Active("LeftLight"));
-		Assert.True(Active("RightLight"));
+		Assert.False(Active("LeftLight") || Active("RightLight"));
 	}
 
 	[Theory]

@@ -13,7 +13,7 @@ public class LevelTests : Play
 	[InlineData(3, "CraneDrive SmartCrane", "CarUi Ramp Car0 PlacedCar0")]
 	[InlineData(4, "CarUi Car0 Car1 PlacedCar6", "PlacedCar0")]
 	[InlineData(5, "CarUi Car1 arrow PlacedCar6", "Car0 PlacedCar0")]
-	[InlineData(6, "CarUi Car1 PlacedCar6", "Car0 PlacedCar0")]
+	[InlineData(6, "CarUi Car0 Car1 PlacedCar6", "PlacedCar0")]
 	[InlineData(7, "CraneCam CraneControls Car0 Car1 car1_detector PlacedCar0", "PlacedCar2")]
 	[InlineData(8, "CarUi Car1 arrow", "Car0 PlacedCar0")]
 	[InlineData(9, "CraneDrive SmartCrane2 Car0 car1_detector", "PlacedCar0")]
