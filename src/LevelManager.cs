@@ -205,7 +205,7 @@ public class LevelManager : MonoBehaviour
             SmartCrane2.GetComponent<Rigidbody>().isKinematic = false;
             // The camera target is set before the height, so the new height applies to the second
             // crane.
-            followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetTarget(SmartCrane2.transform); ;
+            followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetTarget(SmartCrane2.transform);
             GameObject.Find("CraneController").GetComponent<CraneController>().DisableColliders2();
             followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetHeight(24.42f, 0.8f);
             CustomersCars[0].SetActive(true);
@@ -276,7 +276,7 @@ public class LevelManager : MonoBehaviour
         craneDrive.SetActive(true);
         CarUi.SetActive(false);
         SmartCrane.GetComponent<Rigidbody>().isKinematic = false;
-        followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetTarget(SmartCrane.transform); ;
+        followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetTarget(SmartCrane.transform);
 
         GameObject.Find("CraneController").GetComponent<CraneController>().DisableColliders();
         followCam.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().SetHeight(24.42f, 0.8f);

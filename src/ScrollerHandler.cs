@@ -23,8 +23,7 @@ public class ScrollerHandler : MonoBehaviour {
 		LevelNumber = 0;
 		// Resets the time scale so the menu animates even if the previous scene left it paused.
 		Time.timeScale = 1;
-		int btnLength = btn.Length;
-		distance = new float[btnLength];
+		distance = new float[btn.Length];
 		MoPubAds.showAd (MoPubAds._interstitialOnStartId);
 		// Button spacing is taken from the first two buttons, so it needs at least two buttons
 		// spaced evenly.
@@ -139,7 +138,7 @@ public class ScrollerHandler : MonoBehaviour {
 		if (Vector3.Distance (btn [5].transform.position , centre.gameObject.transform.position) < 150) {
 			btn [5].GetComponent<Animator> ().SetBool ("Up" ,true);
 			btn [5].GetComponent<Animator> ().SetBool ("Down" ,false);
-			btn [5].GetComponent<Button>().interactable = true;
+			btn [5].interactable = true;
 			locks [5].GetComponent<Animator> ().SetBool ("Up" ,true);
 			locks [5].GetComponent<Animator> ().SetBool ("Down" ,false);
 			Dot.sprite = AllDots [5];

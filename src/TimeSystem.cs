@@ -18,13 +18,11 @@ public class TimeSystem : MonoBehaviour {
 	void Update () {
 		if (check) {
 			time -= Time.deltaTime;
-			float minute = time /60;
-			int minutes = (int)minute;
+			int minutes = (int)(time / 60);
 			// Example: 150 seconds shows 02:30, 75.4 shows 01:15.
-			float sec	= (time % 60);
-			int second = (int)sec;
+			int second = (int)(time % 60);
 			timeFormat = string.Format ("{0:00}:{1:00}", minutes, second);
-			timer.text = string.Empty + timeFormat;
+			timer.text = timeFormat;
 			if (time <= 0) {
 				timeup = true;
 				GetComponent<GameController> ().MissionFail ();
