@@ -64,20 +64,20 @@ public class CraneController : MonoBehaviour {
     /// </summary>
     public void Move()
     { 
-        int num = (int)craneSlider.value;
-        if( num==0)
+        int sliderValue = (int)craneSlider.value;
+        if( sliderValue==0)
         {
             anim.SetBool("ClockWise", true);
             GetComponent<AudioSource>().enabled = true;
         }
-        if(num==1)
+        if(sliderValue==1)
         {
             Debug.Log("set animatoin downwards");
             anim.SetBool("ClockWise", false);
             anim.SetBool("AntiClockWise", false);
             GetComponent<AudioSource>().enabled = false;
         }
-        if(num==2)
+        if(sliderValue==2)
         {
             anim.SetBool("AntiClockWise", true);
             GetComponent<AudioSource>().enabled = true;

@@ -131,9 +131,9 @@ public class LevelManager : MonoBehaviour
 			CustomersCars[0].transform.position = PositionsCrane[0].transform.position;
 			CustomersCars[0].transform.rotation = PositionsCrane[0].transform.rotation;
 			CustomersCars[0].transform.parent = PositionsCrane[0].transform;
-			Light[] lighs = CustomersCars[0].GetComponentsInChildren<Light>();
+			Light[] lights = CustomersCars[0].GetComponentsInChildren<Light>();
 			// Turns off the lights on the car carried by the crane.
-			foreach(Light l in lighs){
+			foreach(Light l in lights){
 				l.enabled = false;
 			}
 			CustomersCars[0].SetActive (true);
